@@ -64,7 +64,7 @@ public class CaptureScreenShotManager : SMonoBehaviour<CaptureScreenShotManager>
                             {
                                 // The scanned path is built from persistentDataPath plus the Img
                                 // folder and the file name.
-                                var path = (Application.persistentDataPath + "/Img/" + fileName);
+                                var path = Application.persistentDataPath + "/Img/" + fileName;
                                 Debug.Log("search path : " + path);
 
                                 // MediaScannerConnection.scanFile registers the file so it shows
